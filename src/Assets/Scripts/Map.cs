@@ -49,7 +49,7 @@ public class Map{
     }
 	/*calculates the offset for even rows*/
 	public static int axialOffset(int y){
-		return -(y + (1 + y) % 2)/2;
+		return -(y + y % 2)/2;
 	}
 	/*rounds matrix values to integers while keepeing the constraint that their sum is zero*/
 	public static Tuple<int, int> roundToOffset(float x, float y, float z){
