@@ -58,9 +58,10 @@ public class RulesTests
     [InlineData("02", false, false, 8, 0, 9, 3400)]
     [InlineData("00", true, false, 9, 4500, 9, 4000)]
     [InlineData("00", false, true, 8, 500, 10, 0)]
-    public void damageFollowsAttackDefenceAndTheirModifiers(string map, bool defended, bool countered, int defenderCount, int defenderOverflow, int attackerCount, int attackerOverflow)
+    [InlineData("302", false, false, 8, 0, 9, 2600, 2)]
+    public void damageFollowsAttackDefenceAndTheirModifiers(string map, bool defended, bool countered, int defenderCount, int defenderOverflow, int attackerCount, int attackerOverflow, int attackerStart = 0)
     {
-        Creature attacker = unit(true, 2, 0);
+        Creature attacker = unit(true, 2, attackerStart);
         Creature defender = unit(false, 1, 1);
         Board board = row(map, attacker, defender);
         defender.defended = defended;
@@ -72,6 +73,33 @@ public class RulesTests
         Assert.Equal(attackerCount, attacker.count);
         Assert.Equal(attackerOverflow, attacker.overflowDamage);
         Assert.True(defender.countered);
+    }
+
+    [Fact]
+    public void rocksBlockTheLineOfSight()
+    {
+        Board board = row("04000", unit(true, 1, 0));
+        Assert.False(board.inLineOfSight(0, 0, 2, 0));
+        Assert.False(board.inLineOfSight(0, 0, 3, 0));
+        Assert.True(board.inLineOfSight(2, 0, 4, 0));
+    }
+
+    [Fact]
+    public void queueChangesMoveANodeToItsNewCost()
+    {
+        PriorityQueue queue = new PriorityQueue(0, 0);
+        queue.Add(new Tuple<int, int>(1, 0), 1);
+        queue.Add(new Tuple<int, int>(2, 0), 2);
+        queue.Add(new Tuple<int, int>(3, 0), 3);
+        queue.Change(new Tuple<int, int>(2, 0), 0.5f);
+        queue.Change(new Tuple<int, int>(3, 0), 2);
+        queue.Change(new Tuple<int, int>(0, 0), -1);
+        List<int> polled = new List<int>();
+        while (!queue.isEmpty())
+        {
+            polled.Add(queue.poll().x);
+        }
+        Assert.Equal(new[] { 0, 2, 1, 3 }, polled);
     }
 
     [Fact]

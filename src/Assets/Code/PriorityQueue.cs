@@ -76,7 +76,7 @@ public class PriorityQueue
 	{
 		this.costs[coords] = cost;
 		Node<Tuple<int, int>> node = new Node<Tuple<int, int>>(coords);
-		if (this.costs[this.firstNode.value] > cost)
+		if (this.costs[this.firstNode.value] > cost || this.firstNode.value.Equals(coords))
 		{
 			node.next = this.firstNode;
 			this.firstNode = node;
@@ -86,7 +86,7 @@ public class PriorityQueue
 			Node<Tuple<int, int>> current = this.firstNode;
 			while (true)
 			{
-				if (this.costs[current.next.value] > cost)
+				if (this.costs[current.next.value] > cost || current.next.value.Equals(coords))
 				{
 					node.next = current.next;
 					current.next = node;

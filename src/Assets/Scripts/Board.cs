@@ -114,7 +114,7 @@ public class Board{
                 deffenderDefence += 1;
             }
             // check if attacker is on a pavemnt and doesnt fly, then the deffender gets a penalty to its defence
-            if (!moveOrder[0].flying && map.tiles[moveOrder[0].y][moveOrder[0].x] == Map.Tile.pavement)
+            if (!moveOrder[0].flying && map.tiles[moveCoords.y][moveCoords.x] == Map.Tile.pavement)
             {
                 deffenderDefence -= 1;
             }
@@ -136,7 +136,7 @@ public class Board{
                 // start actacking back
                 int attackerDefence = moveOrder[0].defence;
                 // check if attacker is on marsh tile, then it gets a bonus to its defence
-                if (map.tiles[moveOrder[0].y][moveOrder[0].x] == Map.Tile.marsh)
+                if (map.tiles[moveCoords.y][moveCoords.x] == Map.Tile.marsh)
                 {
                     attackerDefence += 1;
                 }
@@ -257,7 +257,7 @@ public class Board{
 		//add offset
 		x1 += Map.axialOffset(y1);
 		x2 += Map.axialOffset(y2);
-		int distance = Map.distance(x1, y1, x2, y2) - 1;
+		int distance = Map.distance(x1, y1, x2, y2);
 		if(distance <= 0){
 			return true;
 		}
