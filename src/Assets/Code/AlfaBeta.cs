@@ -23,18 +23,18 @@ public class AlfaBeta : Player
 		Board board = this.gl.board.copy();
 		if (this.gl.board.moveOrder[0].side)
 		{
-			result = this.maximizer(this.depth, board, -2.1474836E+09f, 2.1474836E+09f).y;
+			result = this.maximizer(this.depth, board, int.MinValue, int.MaxValue).y;
 		}
 		else
 		{
-			result = this.minimizer(this.depth, board, -2.1474836E+09f, 2.1474836E+09f).y;
+			result = this.minimizer(this.depth, board, int.MinValue, int.MaxValue).y;
 		}
 		return result;
 	}
 
 	private Tuple<float, Tuple<Tuple<int, int>, Tuple<int, int>>> minimizer(int depth, Board board, float alpha, float beta)
 	{
-		float bestScore = 2.1474836E+09f;
+		float bestScore = int.MaxValue;
 		Tuple<Tuple<int, int>, Tuple<int, int>> bestMove = null;
 		foreach (Tuple<Tuple<int, int>, Tuple<int, int>> candidate in board.getMoves())
 		{
@@ -69,7 +69,7 @@ public class AlfaBeta : Player
 
 	private Tuple<float, Tuple<Tuple<int, int>, Tuple<int, int>>> maximizer(int depth, Board board, float alpha, float beta)
 	{
-		float bestScore = -2.1474836E+09f;
+		float bestScore = int.MinValue;
 		Tuple<Tuple<int, int>, Tuple<int, int>> bestMove = null;
 		foreach (Tuple<Tuple<int, int>, Tuple<int, int>> candidate in board.getMoves())
 		{

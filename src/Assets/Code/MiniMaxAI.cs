@@ -24,18 +24,18 @@ public class MiniMaxAI : Player
 		Board board = this.gl.board.copy();
 		if (this.gl.board.moveOrder[0].side)
 		{
-			result = this.maximizer(this.depth, board, -2.1474836E+09f, 2.1474836E+09f).y;
+			result = this.maximizer(this.depth, board, int.MinValue, int.MaxValue).y;
 		}
 		else
 		{
-			result = this.minimizer(this.depth, board, -2.1474836E+09f, 2.1474836E+09f).y;
+			result = this.minimizer(this.depth, board, int.MinValue, int.MaxValue).y;
 		}
 		return result;
 	}
 
 	private Tuple<float, Tuple<Tuple<int, int>, Tuple<int, int>>> minimizer(int depth, Board board, float alpha, float beta)
 	{
-		float bestScore = 2.1474836E+09f;
+		float bestScore = int.MaxValue;
 		List<Tuple<Tuple<int, int>, Tuple<int, int>>> ranked = new List<Tuple<Tuple<int, int>, Tuple<int, int>>>();
 		Dictionary<Tuple<Tuple<int, int>, Tuple<int, int>>, float> scores = new Dictionary<Tuple<Tuple<int, int>, Tuple<int, int>>, float>();
 		foreach (Tuple<Tuple<int, int>, Tuple<int, int>> candidate in board.getMoves())
@@ -96,7 +96,7 @@ public class MiniMaxAI : Player
 
 	private Tuple<float, Tuple<Tuple<int, int>, Tuple<int, int>>> maximizer(int depth, Board board, float alpha, float beta)
 	{
-		float bestScore = -2.1474836E+09f;
+		float bestScore = int.MinValue;
 		List<Tuple<Tuple<int, int>, Tuple<int, int>>> ranked = new List<Tuple<Tuple<int, int>, Tuple<int, int>>>();
 		Dictionary<Tuple<Tuple<int, int>, Tuple<int, int>>, float> scores = new Dictionary<Tuple<Tuple<int, int>, Tuple<int, int>>, float>();
 		foreach (Tuple<Tuple<int, int>, Tuple<int, int>> candidate in board.getMoves())
