@@ -19,17 +19,15 @@ public class AlfaBeta : Player
 
 	public override Tuple<Tuple<int, int>, Tuple<int, int>> move()
 	{
-		Tuple<Tuple<int, int>, Tuple<int, int>> result = null;
 		Board board = this.gl.board.copy();
 		if (this.gl.board.moveOrder[0].side)
 		{
-			result = this.maximizer(this.depth, board, int.MinValue, int.MaxValue).y;
+			return this.maximizer(this.depth, board, int.MinValue, int.MaxValue).y;
 		}
 		else
 		{
-			result = this.minimizer(this.depth, board, int.MinValue, int.MaxValue).y;
+			return this.minimizer(this.depth, board, int.MinValue, int.MaxValue).y;
 		}
-		return result;
 	}
 
 	private Tuple<float, Tuple<Tuple<int, int>, Tuple<int, int>>> minimizer(int depth, Board board, float alpha, float beta)

@@ -38,7 +38,7 @@ public class MonteCarloAI : Player
 			foreach (Tuple<Tuple<int, int>, Tuple<int, int>> candidate in stats.Keys)
 			{
 				Tuple<int, int> record = stats[candidate];
-				float ratio = (float)record.x / (float)record.y;
+				float ratio = (float)record.x / record.y;
 				if (ratio > bestRatio)
 				{
 					chosen = candidate;
@@ -58,7 +58,7 @@ public class MonteCarloAI : Player
 		foreach (Tuple<Tuple<int, int>, Tuple<int, int>> candidate in stats.Keys)
 		{
 			Tuple<int, int> record = stats[candidate];
-			float ratio = (float)record.x / (float)record.y;
+			float ratio = (float)record.x / record.y;
 			if (ratio > resultRatio)
 			{
 				result = candidate;

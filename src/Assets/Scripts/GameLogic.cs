@@ -219,8 +219,7 @@ public class GameLogic : MonoBehaviour
 
     private Vector3 getPos(int x, int y)
     {
-        Vector3 imagePos;
-        imagePos = new Vector3();
+        Vector3 imagePos = new Vector3();
         imagePos.y = screenHeight - tileHeight * (y + 1);
         imagePos.x = tileWidth * (x + 1) - screenWidth;
         if (y % 2 == 0) imagePos.x += tileWidth / 2;
