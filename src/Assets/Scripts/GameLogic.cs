@@ -97,20 +97,20 @@ public class GameLogic : MonoBehaviour
 
         List<Tuple<int, int>> cMoves = new List<Tuple<int, int>>();
         foreach (Tuple<Tuple<int, int>, Tuple<int, int>> thisMove in moves){
-            Tuple<int, int> otherMoves = thisMove.x;
-            if (!cMoves.Contains(otherMoves))
+            Tuple<int, int> coords = thisMove.x;
+            if (!cMoves.Contains(coords))
             {
-                GameObject movementImage = Instantiate(blackShade, getPos(otherMoves.x, otherMoves.y), transform.rotation);
+                GameObject movementImage = Instantiate(blackShade, getPos(coords.x, coords.y), transform.rotation);
                 gameObjects.Add(movementImage);
-                cMoves.Add(otherMoves);
+                cMoves.Add(coords);
             }
             if (state != State.waitingAttack) {
-                otherMoves = thisMove.y;
-                if (otherMoves != Board.nullTuple && !cMoves.Contains(otherMoves))
+                coords = thisMove.y;
+                if (coords != Board.nullTuple && !cMoves.Contains(coords))
                 {
-                    GameObject movementImage = Instantiate(redShade, getPos(otherMoves.x, otherMoves.y), transform.rotation);
+                    GameObject movementImage = Instantiate(redShade, getPos(coords.x, coords.y), transform.rotation);
                     gameObjects.Add(movementImage);
-                    cMoves.Add(otherMoves);
+                    cMoves.Add(coords);
                 }
             }
         }
@@ -212,8 +212,8 @@ public class GameLogic : MonoBehaviour
 
             }
         }
-        GameObject wim = Instantiate(waitButton, getPos(17, 0), transform.rotation);
-        wim.GetComponent<TileButton>().setup(this, -2, -2);
+        GameObject waitImage = Instantiate(waitButton, getPos(17, 0), transform.rotation);
+        waitImage.GetComponent<TileButton>().setup(this, -2, -2);
         updateImages();
     }
 

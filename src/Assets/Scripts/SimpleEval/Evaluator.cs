@@ -8,15 +8,15 @@ public class Evaluator {
 
     /*returns a value of a certain board*/
     public virtual float evaluate(Board board){
-        bool objective = board.creatures[0].side;
+        bool side = board.creatures[0].side;
         for (int i = 1; i < board.creatures.Count; i++)
         {
-            if (board.creatures[i].side != objective)
+            if (board.creatures[i].side != side)
             {
                 return 0;
             }
         }
-        if (objective)
+        if (side)
         {
             return 1;
         }
@@ -28,15 +28,15 @@ public class Evaluator {
 
     public static int evaluateWinLoss(Board board)
     {
-        bool objective = board.creatures[0].side;
+        bool side = board.creatures[0].side;
         for (int i = 1; i < board.creatures.Count; i++)
         {
-            if (board.creatures[i].side != objective)
+            if (board.creatures[i].side != side)
             {
                 return 0;
             }
         }
-        if (objective)
+        if (side)
         {
             return 1;
         }

@@ -39,13 +39,13 @@ public class SimpleMoveEvaluator : Evaluator {
                     creatureScore--;
                 }
             }else{
-                int boardWidth = 9;
-                int boardHeight = 6;
+                int targetX = 9;
+                int targetY = 6;
                 if (creature.side){
-                    boardWidth = 5;
-                    boardHeight = 5;
+                    targetX = 5;
+                    targetY = 5;
                 }
-                int distance = Map.distance(creature.x + Map.axialOffset(creature.y), creature.y, boardWidth + Map.axialOffset(boardHeight), boardHeight);
+                int distance = Map.distance(creature.x + Map.axialOffset(creature.y), creature.y, targetX + Map.axialOffset(targetY), targetY);
                 creatureScore += 1;
                 creatureScore -= distance;
             }
