@@ -4,15 +4,15 @@ using UnityEngine;
 
 public class RandomAI : Player
 {
-	private GameLogic gc;
+	private GameLogic gl;
 
-	public RandomAI(GameLogic gc)
+	public RandomAI(GameLogic gl)
 	{
-		this.gc = gc;
+		this.gl = gl;
 	}
 
 	public override Tuple<Tuple<int, int>, Tuple<int, int>> move()
 	{
-		return this.gc.moves[UnityEngine.Random.Range(0, this.gc.moves.Count)];
+		return this.gl.moves[UnityEngine.Random.Range(0, this.gl.moves.Count)];
 	}
 }

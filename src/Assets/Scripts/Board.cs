@@ -230,11 +230,11 @@ public class Board{
 
 				//add all melee attacks
 				if(!moveOrder[0].ranged){
-					List<Tuple<int, int>> nodeNN = map.neighbours(node.x, node.y);
+					List<Tuple<int, int>> nodeNeighbours = map.neighbours(node.x, node.y);
 					foreach(Creature creature in creatures){
-						Tuple<int, int> temp = new Tuple<int, int>(creature.x, creature.y);
-						if(creature.side != moveOrder[0].side && nodeNN.Contains(temp)){
-							result.Add(new Tuple<Tuple<int, int>, Tuple<int, int>>(node, temp));
+						Tuple<int, int> creatureCoords = new Tuple<int, int>(creature.x, creature.y);
+						if(creature.side != moveOrder[0].side && nodeNeighbours.Contains(creatureCoords)){
+							result.Add(new Tuple<Tuple<int, int>, Tuple<int, int>>(node, creatureCoords));
 						}
 					}
 				} 

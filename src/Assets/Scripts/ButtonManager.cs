@@ -9,14 +9,14 @@ public class ButtonManager : MonoBehaviour
     public GameObject texta;
     public GameObject textb;
 
-    public void setp1(string a){
-        p1 = a;
-        texta.GetComponent<Text>().text = "mängija 1: " + a;
+    public void setp1(string player){
+        p1 = player;
+        texta.GetComponent<Text>().text = "mängija 1: " + player;
     }
 
-	public void setp2(string a){
-		p2 = a;
-        textb.GetComponent<Text>().text = "mängija 2: " + a;
+	public void setp2(string player){
+		p2 = player;
+        textb.GetComponent<Text>().text = "mängija 2: " + player;
     }
 
     public void game()
